@@ -11,10 +11,10 @@ public class quiz_main : MonoBehaviour {
 	
 	public static bool 				DEBUG_ON 					= false;
 	
-	public enum vendor {mirevik, uig, xoxo, nerd, heute_at, history};
+	public enum vendor {mirevik, uig, xoxo, nerd, heute_at, history, sellania};
 	public static vendor 			my_vendor 					= vendor.history;
 
-	public enum platform {web, steam, ios, android, windows, osx, facebook, xbox};
+	public enum platform {web, steam, ios, android, windows, osx, facebook, xbox, pc};
 	public static platform 			my_platform 				= platform.android;
 	
 	public enum buy {iap, full};
@@ -661,7 +661,7 @@ public class quiz_main : MonoBehaviour {
 		}
 
 		// WO: 0= Login en Avatar edit,  1=Host, 2=Client
-		public void Make (int wo) {
+		public void Make (int wo = -1) {
 
 			if (String.Length >= 10) {
 				for (int a = 1; a <= 9; a++) {

@@ -147,7 +147,7 @@ public class agui : MonoBehaviour {
 		if (quiz_main.my_platform==quiz_main.platform.ios || 
 			quiz_main.my_platform==quiz_main.platform.android || 
 			quiz_main.my_platform==quiz_main.platform.facebook) {
-			if 	(quiz_main.my_vendor==quiz_main.vendor.default_app) gui_pfad="gui_mobile_mirevik";
+			if 	(quiz_main.my_vendor==quiz_main.vendor.mirevik) gui_pfad="gui_mobile_mirevik";
 		}
 
 		// IOS XOXO
@@ -166,7 +166,7 @@ public class agui : MonoBehaviour {
 
 		// Web Nerd
 		if (quiz_main.my_platform==quiz_main.platform.web && quiz_main.my_vendor==quiz_main.vendor.nerd) gui_pfad="gui_mobile_nerd";
-		if (quiz_main.my_vendor==quiz_main.vendor.alsania) gui_pfad="gui_heute.at";
+		if (quiz_main.my_vendor==quiz_main.vendor.heute_at) gui_pfad="gui_heute.at";
 		if (quiz_main.my_vendor==quiz_main.vendor.history) gui_pfad="gui_history";
 
 
@@ -261,8 +261,8 @@ public class agui : MonoBehaviour {
 						ARSS.Show(false);
 					}
 					else if (!ARSS.RSS_OK) {
-						if (quiz_main.my_vendor==quiz_main.vendor.default_app) ARSS.Init_RSS("www.feed-one.example/de_1/fussball/rss.xml",t_element[auswahl].border);
-						if (quiz_main.my_vendor==quiz_main.vendor.alsania) ARSS.Init_RSS("www.feed-two.example/storage/rss/rss/news.xml",t_element[auswahl].border);
+						if (quiz_main.my_vendor==quiz_main.vendor.mirevik) ARSS.Init_RSS("www.feed-one.example/de_1/fussball/rss.xml",t_element[auswahl].border);
+						if (quiz_main.my_vendor==quiz_main.vendor.heute_at) ARSS.Init_RSS("www.feed-two.example/storage/rss/rss/news.xml",t_element[auswahl].border);
 					}
 					else {
 						ARSS.Show(true);
@@ -626,8 +626,8 @@ public class agui : MonoBehaviour {
 					if (wert[8]=="ON") {
 						ARSS.Show(false);
 						t_element[gui_index].selected=true;
-						if (quiz_main.my_vendor==quiz_main.vendor.default_app) ARSS.Init_RSS("www.feed-one.example/de_1/fussball/rss.xml",t_element[gui_index].border);
-						if (quiz_main.my_vendor==quiz_main.vendor.alsania) ARSS.Init_RSS("www.feed-two.example/storage/rss/rss/news.xml",t_element[gui_index].border);
+						if (quiz_main.my_vendor==quiz_main.vendor.mirevik) ARSS.Init_RSS("www.feed-one.example/de_1/fussball/rss.xml",t_element[gui_index].border);
+						if (quiz_main.my_vendor==quiz_main.vendor.heute_at) ARSS.Init_RSS("www.feed-two.example/storage/rss/rss/news.xml",t_element[gui_index].border);
 					}
 					break;
 

@@ -54,7 +54,7 @@ public class ARSS : MonoBehaviour
         if (!showRSS) return;
 
         GUI.skin.label.alignment = TextAnchor.MiddleCenter; 
-        if (quiz_main.my_vendor == quiz_main.vendor.alsania)  GUI.skin.label.normal.textColor = Color.white;
+        if (quiz_main.my_vendor == quiz_main.vendor.heute_at)  GUI.skin.label.normal.textColor = Color.white;
         else GUI.skin.label.normal.textColor = Color.black;
 
         GUI.skin.label.font = fntRSS;
@@ -90,7 +90,7 @@ public class ARSS : MonoBehaviour
        
         bmpRSS = new Texture2D(1, 1);
 
-        if (quiz_main.my_vendor == quiz_main.vendor.alsania)
+        if (quiz_main.my_vendor == quiz_main.vendor.heute_at)
         {
             bmpRSS.SetPixel(0, 0, new Color(0.92f, 0.10f, 0.26f, 0.9f));
         }

@@ -1,0 +1,3 @@
+// Typ des (nie benutzten) Feldes ARSS.rdr; ARSS liest die Feeds selbst.
+public class rssreader {
+}

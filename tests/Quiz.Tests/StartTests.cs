@@ -1,0 +1,33 @@
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void Start_shows_splash_then_login()
+    {
+        PlayerPrefs.file = Path.GetTempFileName();
+        PlayerPrefs.Reload();
+        Host.Setup(Game.ServerUrl());
+        Host.Command("wait 0.1");
+        Assert.Contains("texture (0,0,480,800) splash_history", Host.Screen());
+        Host.Run(4f);
+        Assert.Equal(10, quiz_main.modus);
+        string screen = Host.Screen();
+        Assert.Contains("field", screen);
+        Assert.Contains("password", screen);
+        Assert.Contains("System: android v1.4.0", Host.Command("key i") ? Host.Screen() : "");
+    }
+
+    [Fact]
+    public void Connection_error_screen_retries_when_the_server_is_up()
+    {
+        int port = Game.FreePort();
+        Game game = new Game("http://127.0.0.1:" + port + "/app/");
+        Assert.Equal(5, quiz_main.modus);
+        Assert.Contains(Game.Text("lang_no_connection"), game.Do("wait 0.1"));
+        Server.Start(port);
+        game.Click("button_ok");
+        Assert.Equal(10, quiz_main.modus);
+    }
+}
