@@ -57,8 +57,13 @@ public static class Host
                 InputControl control = pad.Control(nb[1]);
                 if (control == null) { Console.WriteLine("no such button: " + nb[1]); break; }
                 control.IsPressed = control.WasPressed = true;
+                // Unity's input manager: the first buttons are Fire1/Fire2, the d-pad and left stick the axes
                 if (nb[1] == "Action1") Input.PressButton("Fire1");
                 if (nb[1] == "Action2") Input.PressButton("Fire2");
+                if (nb[1].EndsWith("Up")) Input.SetAxis("Vertical", 1);
+                if (nb[1].EndsWith("Down")) Input.SetAxis("Vertical", -1);
+                if (nb[1].EndsWith("Left")) Input.SetAxis("Horizontal", -1);
+                if (nb[1].EndsWith("Right")) Input.SetAxis("Horizontal", 1);
                 Engine.Tick();
                 pad.Release();
                 break;
@@ -74,13 +79,15 @@ public static class Host
     {
         List<string> lines = new List<string>();
         foreach (GUI.Drawn d in GUI.drawn)
-            if (d.text != "" || d.kind.StartsWith("button") || d.kind.StartsWith("field") || d.kind.StartsWith("password"))
+            if (d.text != "" || d.kind == "texture" || d.kind.StartsWith("button") || d.kind.StartsWith("field") || d.kind.StartsWith("password"))
                 lines.Add(d.ToString());
         return string.Join("\n", lines);
     }
 
+    // arguments: the server's URL, then how many gamepads are attached from the start (none by default)
     public static void Main(string[] args)
     {
+        for (int i = 0; args.Length > 1 && i < int.Parse(args[1]); i++) InputManager.Devices.Add(new InputDevice());
         Setup(args.Length > 0 ? args[0] : null);
         Engine.Tick();
         string line;

@@ -16,6 +16,7 @@ namespace UnityEngine
         static bool mouseDown;
         static HashSet<string> keys = new HashSet<string>();
         static HashSet<string> buttons = new HashSet<string>();
+        static Dictionary<string, float> axes = new Dictionary<string, float>();
         public static Vector3 mousePosition;
         public static string inputString = "";
         public static Touch[] touches = new Touch[0];
@@ -31,12 +32,14 @@ namespace UnityEngine
         public static void PressKey(string name) { keys.Add(name); }
         public static void PressButton(string name) { buttons.Add(name); }
         public static void Type(string text) { inputString += text; }
+        public static void SetAxis(string name, float value) { axes[name] = value; }
 
         internal static void EndFrame()
         {
             mouseDown = false;
             keys.Clear();
             buttons.Clear();
+            axes.Clear();
             inputString = "";
         }
 
@@ -44,7 +47,7 @@ namespace UnityEngine
         public static bool GetKeyDown(string name) { return name == "mouse 0" ? mouseDown : keys.Contains(name); }
         public static bool GetButtonDown(string name) { return buttons.Contains(name); }
         public static bool GetButtonUp(string name) { return false; }
-        public static float GetAxis(string name) { return 0f; }
+        public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
 
         // the GUI point of this frame's click, or null
         public static Vector2? ClickPoint() { return mouseDown ? new Vector2(mousePosition.x, Screen.height - mousePosition.y) : (Vector2?)null; }

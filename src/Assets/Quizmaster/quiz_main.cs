@@ -2268,15 +2268,15 @@ void Draw_Anmeldung () {
 		
 	} else {
 
-		if (my_keyboard.show_keyboard && my_keyboard.active_element == "input_login") {
+		if (my_keyboard.show_keyboard && my_keyboard.active_element == "input_name") {
 			input_login 				= my_keyboard.input_text;
 		}
 		
-		if (my_keyboard.show_keyboard && my_keyboard.active_element == "input_pass") {
+		if (my_keyboard.show_keyboard && my_keyboard.active_element == "input_pass1") {
 			input_pass 				= my_keyboard.input_text;
 		}
 
-		if (my_keyboard.show_keyboard && my_keyboard.active_element == "input_pass_check") {
+		if (my_keyboard.show_keyboard && my_keyboard.active_element == "input_pass2") {
 			input_pass_check 				= my_keyboard.input_text;
 		}
 

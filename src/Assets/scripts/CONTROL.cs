@@ -414,6 +414,7 @@ public class CONTROL : MonoBehaviour
 	}
 	public static void Reset_Elements(int count)
 	{
+		ACTIVE = InputManager.Devices.Count > 0;
 		t_control_element = null;
 		my_count = 0;
 		activeElement = 0;

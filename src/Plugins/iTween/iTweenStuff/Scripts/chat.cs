@@ -274,7 +274,7 @@ public class ACHAT : MonoBehaviour
 
         string urltxt = WWW.EscapeURL(was);
 
-        instance.StartCoroutine( Send("send_msg", "quiz_chat.php?mode=chat_msg&id=" +  
+        instance.StartCoroutine( Send("chat_msg", "quiz_chat.php?mode=chat_msg&id=" +  
             chat_id + "&user_id=" + my_id + "&pointer=" + my_pointer + "&text=" + urltxt) );
 
         scrollPosition.y = Mathf.Infinity;
