@@ -81,11 +81,15 @@ namespace UnityEngine
         internal static Rect lastRect;
         static Rect? focused;
         static bool clickTaken;
+        // Unity's button answers a press that began on it: only a button the user saw last frame takes this frame's click
+        static HashSet<Rect> buttonsBefore = new HashSet<Rect>(), buttonsNow = new HashSet<Rect>();
 
         internal static void BeginFrame()
         {
             if (Input.ClickPoint() != null && !clickTaken) focused = null;
             clickTaken = false;
+            buttonsBefore = buttonsNow;
+            buttonsNow = new HashSet<Rect>();
             drawn = new List<Drawn>();
             groups.Clear();
             groups.Push(new Group { width = Screen.width, clip = new Rect(0, 0, Screen.width, Screen.height) });
@@ -124,7 +128,13 @@ namespace UnityEngine
         public static void Label(Rect r, string text) { Record("label", r, text); }
         public static void Box(Rect r, string text) { Record("box", r, text); }
         public static void Box(Rect r, Texture t) { if (t != null) Record("texture", r, t.name); }
-        public static bool Button(Rect r, string text) { return Clicked(Record("button", r, text)); }
+        public static bool Button(Rect r, string text) { return Pressed(Record("button", r, text)); }
+
+        internal static bool Pressed(Rect abs)
+        {
+            buttonsNow.Add(abs);
+            return Clicked(abs) && buttonsBefore.Contains(abs);
+        }
 
         public static string TextField(Rect r, string text) { return TextField(r, text, -1); }
 
@@ -202,15 +212,25 @@ namespace UnityEngine
 
         public static void EndArea() { GUI.groups.Pop(); }
 
+        // content heights of last frame's scroll views, by view rect: a position past the end is clamped, as Unity does
+        static Dictionary<Rect, float> contentHeight = new Dictionary<Rect, float>();
+
         public static Vector2 BeginScrollView(Vector2 position, bool alwaysHorizontal, bool alwaysVertical, params GUILayoutOption[] options)
         {
             GUI.Group g = GUI.groups.Peek();
             Rect view = new Rect(g.ox + g.cx, g.oy + g.cy, g.width - g.cx, g.clip.yMax - (g.oy + g.cy));
+            float content;
+            contentHeight.TryGetValue(view, out content);
+            position.y = Math.Max(0, Math.Min(position.y, content - view.height));
             GUI.groups.Push(new GUI.Group { ox = view.x, oy = view.y - position.y, width = view.width, clip = view });
             return position;
         }
 
-        public static void EndScrollView() { GUI.groups.Pop(); }
+        public static void EndScrollView()
+        {
+            GUI.Group g = GUI.groups.Pop();
+            contentHeight[g.clip] = g.cy;
+        }
 
         public static void BeginHorizontal(string style, params GUILayoutOption[] options) { BeginHorizontal(options); }
 
@@ -235,6 +255,6 @@ namespace UnityEngine
         public static void Box(string text, params GUILayoutOption[] options) { GUI.Record("box", Next(options), text); }
         public static void Box(Texture t, params GUILayoutOption[] options) { Rect r = Next(options); if (t != null) GUI.Record("texture", r, t.name); }
         public static void Label(string text, params GUILayoutOption[] options) { GUI.Record("label", Next(options), text); }
-        public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Clicked(GUI.Record("button", Next(options), text)); }
+        public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Pressed(GUI.Record("button", Next(options), text)); }
     }
 }
