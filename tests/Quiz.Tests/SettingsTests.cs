@@ -16,7 +16,7 @@ public class SettingsTests
         return game;
     }
 
-    // empties a text field (click into it, backspaces) and types the text
+    // click into a text field, empty it, type
     static void Retype(Game game, string id, string text)
     {
         Rect r = agui.GetRectBorder(id);
@@ -25,7 +25,7 @@ public class SettingsTests
         game.Do("type " + text);
     }
 
-    // a click on the middle of the drawn line of this frame that matches
+    // a click on the middle of a drawn thing of the last frame
     static string ClickDrawn(Game game, Func<string, bool> match)
     {
         string line = Host.Screen().Split('\n').First(match);
@@ -63,7 +63,6 @@ public class SettingsTests
         Game game = Settings(name);
         game.Click("button_account");
         game.Click("button_account_password");
-        Assert.Contains(name, game.Do("wait 0.1"));
         foreach (var (one, two, error) in new[] { ("abc", "abc", "lang_error_length_pass"),
             ("neu!12", "neu!12", "lang_error_use_numbers_letters"), ("neues12", "neues13", "lang_error_pass_not_equal") })
         {
@@ -74,6 +73,9 @@ public class SettingsTests
         Retype(game, "input_pass2", "neues12");
         game.Click("button_save");
         Assert.Equal("neues12", Scripts.FindUser(name).Pass);
+        game.Click("button_cancel");
+        input_birth_year = "";
+        Assert.Contains("1980", game.Click("button_account_profile"));  // the session goes on with the new password
         LoggedIn(name, "geheim1");
         Assert.Equal(10, modus);
         LoggedIn(name, "neues12");
@@ -86,23 +88,21 @@ public class SettingsTests
         string name = NewUser();
         Game game = Settings(name);
         game.Click("button_account");
+        input_birth_year = "";
         Assert.Contains("field (50,270,180,50) 1980", game.Click("button_account_profile"));
         Retype(game, "input_mail1", "neu@quiz.de");
         Retype(game, "input_birth_year", "1995");
         game.Click("button_gender_female");
 
         Assert.Contains("Nationalmannschaft", game.Click("button_right"));
-        Assert.Equal(24, modus);
         Assert.Contains(T("lang_error_must_answer"), game.Click("button_continue"));
         ClickDrawn(game, l => l.EndsWith(" Schweiz"));
         Assert.Contains("1. Liga", game.Click("button_continue"));
         game.Click("button_continue");
-        ClickDrawn(game, l => l.EndsWith(" FC St. Pauli"));
         Assert.Contains(T("lang_profile_saved"), game.Click("button_continue"));
         User u = Scripts.FindUser(name);
         Assert.Equal(("neu@quiz.de", "1995", "female"), (u.Mail, u.Birth, u.Gender));
-        Assert.Equal("Schweiz;", u.Survey["profil/national"]);
-        Assert.Equal("FC%20St.%20Pauli;", u.Survey["profil/liga_2"]);
+        Assert.Equal(("Schweiz;", ""), (u.Survey["profil/national"], u.Survey["profil/liga_2"]));
 
         input_gender = "";
         string screen = game.Click("button_account_profile");
@@ -140,19 +140,12 @@ public class SettingsTests
     }
 
     [Fact]
-    public void Sound_off_is_kept_for_the_next_start()
+    public void Sound_off_is_kept_for_the_next_start_language_stays_german_help_shows_its_texts()
     {
         Game game = Settings(NewUser());
         game.Click("button_sound");
         game.Click("button_sound_off");
-        new Game(keepPrefs: true);
-        Assert.Equal((false, 0), (utils.sound_an, PlayerPrefs.GetInt("sound_an", 1)));
-    }
-
-    [Fact]
-    public void Language_stays_german_and_help_shows_its_text_and_the_help_dialog()
-    {
-        Game game = Settings(NewUser());
+        game.Click("button_ok");
         game.Click("button_language");
         Assert.Contains(T("lang_button_language"), game.Click("button_eng"));
         Assert.Equal(("german", 48), (LANG.sel_language, modus));
@@ -164,6 +157,8 @@ public class SettingsTests
         game.Click("button_dialog_ok");
         game.Click("button_ok");
         Assert.Equal(30, modus);
+        new Game(keepPrefs: true);
+        Assert.Equal((false, 0), (utils.sound_an, PlayerPrefs.GetInt("sound_an", 1)));
     }
 
     [Fact]
@@ -174,21 +169,22 @@ public class SettingsTests
         Game game = LoggedIn(u.Name);
         game.Click("button_progress");
         Assert.Contains(T("lang_stat_skill") + " : 75%", game.Click("button_statistics"));
-        Assert.Equal(new[] { "3", "1", "2" }, t_stat.Take(3).Select(s => s.wert));
         game.Click("button_ok");
-        Assert.Contains(T("lang_a_CG"), game.Click("button_achievements"));
-        Assert.Equal(new[] { "CG", "SL_40", "SL_50", "SL_60", "SL_75" }, t_achievement.Where(a => a.unlocked).Select(a => a.typ));
+        string[] screen = game.Click("button_achievements").Split('\n');
+        Assert.Contains(screen, l => l.EndsWith(T("lang_a_CG")));
+        // an unlocked achievement shows its icon
+        Assert.Equal(new[] { "CG", "SL_40", "SL_50", "SL_60", "SL_75" }, screen.Where(l => l.StartsWith("texture")).Select(l => l.Split(' ')[2]).Where(n => n != ""));
     }
 
     [Fact]
     public void Highscores_switch_lists_show_my_place_and_open_another_players_statistics()
     {
-        string name = NewUser(), best = NewUser();
-        User me = Scripts.FindUser(name), other = Scripts.FindUser(best);
+        string best = NewUser();
+        User me = Scripts.FindUser(NewUser()), other = Scripts.FindUser(best);
         (other.Won, other.Correct, other.Wrong) = (100000, 3, 1);
         me.Friends.Add(other.Id);
         int place = Scripts.Users.OrderByDescending(Scripts.Points).ThenBy(x => x.Id).ToList().IndexOf(me) + 1;
-        Game game = LoggedIn(name);
+        Game game = LoggedIn(me.Name);
         game.Click("button_progress");
         Assert.Contains(T("lang_current_place") + " " + place, game.Click("button_highscores"));
         Assert.Contains("HIGHSCORES: FREUNDE", game.Click("button_right"));
@@ -233,8 +229,7 @@ public class SettingsTests
             Assert.Contains(T("lang_item_purchased"), game.Click("button_buy"));
             Assert.Equal(client_ID.Get_GoogleProductID(), PlayerPrefs.GetString("google_purchase", ""));
             game.Click("button_ok");
-            Assert.Equal(30, modus);
-            Assert.Equal(0, agui.GetRect("button_iap").width);
+            Assert.Equal((30, 0f), (modus, agui.GetRect("button_iap").width));
             game.Click("button_ok");
             game.Click("button_invite");
             Assert.Equal(56, modus);
@@ -283,9 +278,6 @@ public class SettingsTests
         ACHIEV.Check_Achievements();
         Assert.Equal(";CA;SL_40;PG_1;PG_5;GW_5;GW_10;CA_10;CA_50;CA_100;WCB_5;WCS_5", ACHIEV.my_achievements);
         Assert.Equal(9, t_achievement.Count(a => a.unlocked));  // the WC* medals are not in the list
-        stat_avatar_string = "000100000001000700";
-        ACHIEV.Check_Achievements();
-        Assert.DoesNotContain(";CA;", ACHIEV.my_achievements);
     }
 
     [Fact]

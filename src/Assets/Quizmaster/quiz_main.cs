@@ -1098,6 +1098,7 @@ public class quiz_main : MonoBehaviour {
 		 	SingleModus.Update();
 		}	else if (GAMEDAY.mode > 0) {
 		 	GAMEDAY.Update();
+		}	else if (SHOW.show_mode > 0) {
 		}	else {
 		 
 			switch (modus) {
@@ -3351,6 +3352,7 @@ void Update_Konto_Passwort () {
 			
 			if (!new_login_after_password_change) {
 				instance.StartCoroutine(network.Send("set_pass", "quiz_user.php?mode=set_pass&user="+input_login+"&pass="+input_pass+"&new_pass="+new_1pass));
+				input_pass = new_1pass;
 				
 			}	else {
 				
@@ -5012,11 +5014,11 @@ public static void Start_Inivitation_Game() {
 	
 	if (int.Parse(user_id) == int.Parse(t_invitation_game[weiter].p1)) {
 		akt_runde 							= t_invitation_game[weiter].p1_akt_runde;
-		akt_frage 							= t_invitation_game[weiter].p1_akt_frage;
+		akt_frage 							= t_invitation_game[weiter].p1_akt_frage + 1;
 		
 	}	else {
 		akt_runde 							= t_invitation_game[weiter].p2_akt_runde;
-		akt_frage 							= t_invitation_game[weiter].p2_akt_frage;
+		akt_frage 							= t_invitation_game[weiter].p2_akt_frage + 1;
 	}
 	
 	
@@ -5802,7 +5804,7 @@ private void Next_Frage() {
 	if (my_answer == 1) {
 		
 		// pro 4 Millisekunden ein Punkt
-		my_punkte 						= 1 + (int)((Mathf.Abs(Time.time - save_timerZeitbalken - antwort_zeit)*1000)/4);
+		my_punkte 						= 1 + (int)((Mathf.Abs(time_click_answer - save_timerZeitbalken - antwort_zeit)*1000)/4);
 		
 	}
 	
@@ -5989,8 +5991,7 @@ private void Update_Quiz_Auswertung () {
 			
 			utils.Init_FX();
 			
-			akt_frage++;
-			akt_runde = ((akt_frage + 1) / fragen_pro_runde) + 1;
+			akt_runde = (akt_frage / fragen_pro_runde) + 1;
 			
 			if (DEBUG_ON) {
 				Debug.Log("akt_frage: "+akt_frage);

@@ -310,6 +310,7 @@ public class SHOW : MonoBehaviour {
 			}
 			if (network.Get_Data("error=")=="1"){
 				AMSG.Make("GAME bereits gespielt!",Color.red,2f);
+				show_mode=0;
 			}
 		}
 		

@@ -237,7 +237,6 @@ public class MULTIPLAYER : MonoBehaviour
         CONTROL.Delete("button_answer3");
         CONTROL.Delete("button_answer4");
 
-        Debug.Log("CONTROL.t_element.control.Length: " + CONTROL.t_control_element.Length);
         mode = 30;
     }
 
