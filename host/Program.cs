@@ -93,5 +93,6 @@ public static class Host
         string line;
         while ((line = Console.ReadLine()) != null)
             if (!Command(line)) break;
+        PlayerPrefs.Save();
     }
 }

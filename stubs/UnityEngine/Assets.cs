@@ -159,7 +159,8 @@ namespace UnityEngine
         public static string dataPath = Path.Combine(AppContext.BaseDirectory, "Data");
         public static string persistentDataPath = Directory.GetCurrentDirectory();
         public static void LoadLevel(string name) { Engine.LoadScene(name); }
-        public static void Quit() { Engine.quit = true; }
+        // Unity writes the PlayerPrefs when the application quits
+        public static void Quit() { Engine.quit = true; PlayerPrefs.Save(); }
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
         public static void ExternalEval(string script) { Debug.Log("ExternalEval: " + script); }
     }

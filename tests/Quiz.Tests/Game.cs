@@ -36,6 +36,10 @@ public class Game
         if (!keepPrefs) { PlayerPrefs.file = Path.GetTempFileName(); File.Delete(PlayerPrefs.file); }
         PlayerPrefs.Reload();
         Engine.errors.Clear();
+        // a new start: no screen or mode of the last test is left running
+        quiz_main.modus = 0;
+        quiz_main.anDialog = false;
+        SingleModus.single_mode = MULTIPLAYER.mode = GAMEDAY.mode = SHOW.show_mode = 0;
         Host.Setup(quizUrl ?? ServerUrl());
         Host.Run(4f);
     }
