@@ -56,7 +56,7 @@ public static class Host
                 InputDevice pad = InputManager.Devices[n - 1];
                 InputControl control = pad.Control(nb[1]);
                 if (control == null) { Console.WriteLine("no such button: " + nb[1]); break; }
-                control.IsPressed = control.WasPressed = true;
+                control.IsPressed = true;
                 // Unity's input manager: the first buttons are Fire1/Fire2, the d-pad and left stick the axes
                 if (nb[1] == "Action1") Input.PressButton("Fire1");
                 if (nb[1] == "Action2") Input.PressButton("Fire2");

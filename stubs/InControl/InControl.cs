@@ -6,7 +6,7 @@ namespace InControl
 {
     public class InputControl
     {
-        public bool IsPressed, WasPressed;
+        public bool IsPressed;
         public static implicit operator bool(InputControl c) { return c != null && c.IsPressed; }
     }
 
@@ -17,9 +17,7 @@ namespace InControl
             Action1 = new InputControl(), Action2 = new InputControl(), Action3 = new InputControl(), Action4 = new InputControl(),
             Command = new InputControl(), LeftBumper = new InputControl(), RightBumper = new InputControl(),
             LeftTrigger = new InputControl(), RightTrigger = new InputControl();
-        public float vibration;
-
-        public void Vibrate(float intensity) { vibration = intensity; }
+        public void Vibrate(float intensity) { }
 
         // the control of that InControl name (e.g. "Action1", "DPadDown"), or null
         public InputControl Control(string name)
@@ -31,7 +29,7 @@ namespace InControl
         public void Release()
         {
             foreach (System.Reflection.FieldInfo f in typeof(InputDevice).GetFields())
-                if (f.GetValue(this) is InputControl c) c.IsPressed = c.WasPressed = false;
+                if (f.GetValue(this) is InputControl c) c.IsPressed = false;
         }
     }
 

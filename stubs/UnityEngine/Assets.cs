@@ -27,7 +27,6 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
-        public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
 
@@ -98,8 +97,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) { Prefs()[key] = value ?? ""; }
         public static int GetInt(string key, int defaultValue = 0) { int v; return int.TryParse(GetString(key, ""), out v) ? v : defaultValue; }
         public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
-        public static bool HasKey(string key) { return Prefs().ContainsKey(key); }
-        public static void DeleteAll() { Prefs().Clear(); }
 
         public static void Save()
         {
@@ -145,7 +142,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer, WindowsWebPlayer, WindowsEditor,
+        OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, WindowsWebPlayer, WindowsEditor,
         IPhonePlayer, Android, LinuxPlayer, WebGLPlayer, XboxOne
     }
 

@@ -69,8 +69,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void SetActive(bool value) { active = value; }
-
         public static GameObject Find(string name)
         {
             return Engine.objects.Find(o => o.name == name && o.active);
@@ -112,12 +110,6 @@ namespace UnityEngine
             foreach (GameObject o in objects.ToArray())
                 if (o.active) list.AddRange(o.components);
             return list;
-        }
-
-        public static T FindComponent<T>() where T : Component
-        {
-            foreach (Component c in AllComponents()) if (c is T) return (T)c;
-            return null;
         }
 
         static void Call(Component c, string message)
@@ -173,7 +165,6 @@ namespace UnityEngine
         public static void Tick()
         {
             Time.time += Time.deltaTime;
-            Time.frameCount++;
             foreach (Component c in AllComponents()) Call(c, "Update");
             foreach (KeyValuePair<float, Action> inv in invokes.ToArray())
             {
@@ -203,12 +194,10 @@ namespace UnityEngine
     {
         public static float time;
         public static float deltaTime = 1f / 30f;
-        public static int frameCount;
     }
 
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogError(object message) { Console.WriteLine("ERROR: " + message); }
     }
 }

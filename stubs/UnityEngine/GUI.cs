@@ -16,13 +16,13 @@ namespace UnityEngine
     public class GUIStyle
     {
         public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(),
-            focused = new GUIStyleState(), onNormal = new GUIStyleState();
+            onNormal = new GUIStyleState();
         public RectOffset border = new RectOffset(), margin = new RectOffset(), padding = new RectOffset(), overflow = new RectOffset();
         public Font font;
         public int fontSize;
         public TextAnchor alignment;
-        public bool wordWrap, stretchWidth, stretchHeight;
-        public float fixedWidth, fixedHeight;
+        public bool wordWrap, stretchWidth;
+        public float fixedWidth;
     }
 
     public class GUISkin : Object
