@@ -66,6 +66,9 @@ public static class Host
                 if (nb[1].EndsWith("Right")) Input.SetAxis("Horizontal", 1);
                 Engine.Tick();
                 pad.Release();
+                // released: seen in the next frame
+                if (nb[1] == "Action1") Input.ReleaseButton("Fire1");
+                if (nb[1] == "Action2") Input.ReleaseButton("Fire2");
                 break;
             case "quit": return false;
             case "": break;

@@ -15,7 +15,7 @@ namespace UnityEngine
     {
         static bool mouseDown;
         static HashSet<string> keys = new HashSet<string>();
-        static HashSet<string> buttons = new HashSet<string>();
+        static HashSet<string> buttons = new HashSet<string>(), buttonsUp = new HashSet<string>();
         static Dictionary<string, float> axes = new Dictionary<string, float>();
         public static Vector3 mousePosition;
         public static string inputString = "";
@@ -31,6 +31,7 @@ namespace UnityEngine
 
         public static void PressKey(string name) { keys.Add(name); }
         public static void PressButton(string name) { buttons.Add(name); }
+        public static void ReleaseButton(string name) { buttonsUp.Add(name); }
         public static void Type(string text) { inputString += text; }
         public static void SetAxis(string name, float value) { axes[name] = value; }
 
@@ -39,6 +40,7 @@ namespace UnityEngine
             mouseDown = false;
             keys.Clear();
             buttons.Clear();
+            buttonsUp.Clear();
             axes.Clear();
             inputString = "";
         }
@@ -46,7 +48,7 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetKeyDown(string name) { return name == "mouse 0" ? mouseDown : keys.Contains(name); }
         public static bool GetButtonDown(string name) { return buttons.Contains(name); }
-        public static bool GetButtonUp(string name) { return false; }
+        public static bool GetButtonUp(string name) { return buttonsUp.Contains(name); }
         public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
 
         // the GUI point of this frame's click, or null
