@@ -83,7 +83,6 @@ namespace UnityEngine
         static List<Coroutine> coroutines = new List<Coroutine>();
         static List<KeyValuePair<float, Action>> invokes = new List<KeyValuePair<float, Action>>();
         static string pendingScene;
-        public static string currentScene;
         public static bool quit;
         public static List<string> errors = new List<string>();
 
@@ -98,7 +97,7 @@ namespace UnityEngine
             objects.Clear();
             coroutines.Clear();
             invokes.Clear();
-            currentScene = name;
+            pendingScene = null;
             scenes[name]();
             foreach (Component c in AllComponents()) Call(c, "Awake");
             foreach (Component c in AllComponents()) Call(c, "Start");
