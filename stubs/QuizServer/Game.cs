@@ -153,9 +153,7 @@ public static partial class Scripts
     // &count=&anz_runden=&fragen_pro_runde=&frage<i>=question;right;wrong;wrong;wrong (the client puts the right one anywhere)
     static string Duel_Block(Duel g)
     {
-        string r = "&count=" + Duel_N + "&anz_runden=" + Duel_Rounds + "&fragen_pro_runde=" + Duel_PerRound;
-        for (int i = 0; i < Duel_N; i++) r += "&frage" + i + "=" + Questions[g.Fragen[i]].Replace("&", "%23");
-        return r;
+        return "&count=" + Duel_N + "&anz_runden=" + Duel_Rounds + "&fragen_pro_runde=" + Duel_PerRound + Frage_Keys(g.Fragen);
     }
 
     static string Duel_Players(Duel g)

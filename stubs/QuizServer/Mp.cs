@@ -15,14 +15,19 @@ public static partial class Scripts
         return "ok=0";
     }
 
-    // &frage0=..&frage{count-1}=.. from questions.txt, starting at line `first` and going round when it runs out;
-    // an "&" in a text goes as "%23", which the clients turn back.
+    // &frage0=..&frage{count-1}=.. from questions.txt, starting at line `first` and going round when it runs out
     public static string Frage_Keys(int first, int count)
     {
+        return Frage_Keys(Enumerable.Range(first, count).Select(k => k % Questions.Count).ToArray());
+    }
+
+    // &frage0=.. for these lines of questions.txt; an "&" in a text goes as "%23", which the clients turn back
+    public static string Frage_Keys(int[] lines)
+    {
         string s = "";
-        for (int i = 0; i < count; i++)
+        for (int i = 0; i < lines.Length; i++)
         {
-            s += "&frage" + i + "=" + Questions[(first + i) % Questions.Count].Replace("&", "%23");
+            s += "&frage" + i + "=" + Questions[lines[i]].Replace("&", "%23");
         }
         return s;
     }
