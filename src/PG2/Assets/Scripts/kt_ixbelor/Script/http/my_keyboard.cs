@@ -34,6 +34,7 @@ public class my_keyboard : MonoBehaviour {
 	private static Font font ;
 
 	private static float next_action ;
+	private static bool close_next ;	// Abbruch: the screens take the old text in this frame's OnGUI, then it closes
 
 	private static string my_keys_portrait="QWERTZUIOPÜASDFGHJKLÖÄ__YXCVBNM__" ;
 	private static string my_keys_landscape_1="1234567890QWERTZUIOPÜASDFGHJKLÖÄYXCVBNM" ;
@@ -75,6 +76,7 @@ public class my_keyboard : MonoBehaviour {
 	
 	public static void Update() {
 		if( !show_keyboard ) return ;
+		if( close_next ) { close_next = false ; Close_Keyboard() ; return ; }
 		Update_Keyboard() ;
 		Update_Marker() ;
 	}
@@ -247,7 +249,7 @@ public class my_keyboard : MonoBehaviour {
 			else if( m_key[posMarker].key == "Abbruch" ) {
 				Debug.Log( "CANCEL" ) ;
 				input_text = alt_input_text ;
-				Close_Keyboard() ;
+				close_next = true ;
 			}
 			else if( m_key[posMarker].key == "OK" ) {
 				Debug.Log( "OK" ) ;
