@@ -716,6 +716,8 @@ if(	modus == "send_answer" && Get_Data("ok=") == "1")
 		{
 		quiz_main.client_answer[i] = int.Parse(client_answer[i]);
 		}
+	quiz_main.host_score	 	= quiz_main.Get_Score(host_string);
+	quiz_main.client_score	 	= quiz_main.Get_Score(client_string);
 
  	int new_host_status 	= int.Parse(Get_Data("host_status="));
 	int new_client_status 	= int.Parse(Get_Data("client_status="));

@@ -253,6 +253,8 @@ public class PlayTests
             game.Click("button_continue");
             Assert.Equal((70, 3), (modus, akt_frage));   // the rest of round 1, then round 2
             Answer(game, true);
+            int[] points = Scripts.Duels.First(d => d.Id.ToString() == g).A[1];
+            Assert.Equal(("600", points.Where(p => p > 0).Sum().ToString()), (agui.GetText("label_points_host"), agui.GetText("label_points_client")));
             game.Click("button_continue");
             Assert.Equal((70, 4), (modus, akt_frage));
             for (int i = 0; i < 4; i++) Answer(game, true);
