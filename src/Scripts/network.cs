@@ -8,10 +8,11 @@ public class network : MonoBehaviour
 static string data_return;
 public static string www_last_modus = "";
 public static string www_last_data = "";
+public static WWWForm www_last_form = null;
 
 
 //=====================================================
-public static IEnumerator Send(string modus, string was)
+public static IEnumerator Send(string modus, string was, WWWForm form = null)
 {
 
 was = was.Replace(" ","");
@@ -29,7 +30,7 @@ data_return = "";
 Hashtable postHeader = new Hashtable();
 postHeader.Add("Content-Type", "text/html; charset=utf-8");
 
-WWW www = new WWW(url);
+using WWW www = form == null ? new WWW(url) : new WWW(url, form);
 yield return www;
 
 try
@@ -48,6 +49,7 @@ try
 
 					www_last_modus = modus;
 					www_last_data = was;
+					www_last_form = form;
 
 
 					quiz_main.Init_WWW_Error();
@@ -69,6 +71,7 @@ catch(Exception e)
 
 www_last_modus = "";
 www_last_data = "";
+www_last_form = null;
 
 if(quiz_main.DEBUG_ON)Debug.Log(modus + ": www.text: " + www.text);
 
@@ -97,7 +100,7 @@ data_return = data_return.Replace("&Uuml;", "Ü");
 data_return = data_return.Replace("&uuml;", "ü");
 data_return = data_return.Replace("&Yuml;", "Ÿ");
 data_return = data_return.Replace("&yuml;", "ÿ");
-data_return = data_return.Replace("&nbsp;", "0");
+data_return = data_return.Replace("&nbsp;", " ");
 data_return = data_return.Replace("&amp;", "&");
 data_return = data_return.Replace("&szlig;", "ß");
 data_return = data_return.Replace("&copy;", "©");
@@ -115,7 +118,7 @@ data_return = data_return.Replace("&brvbar;", "¦");
 data_return = data_return.Replace("&sect;", "§");
 data_return = data_return.Replace("&ordm;", "º");
 data_return = data_return.Replace("&ordf;", "ª");
-data_return = data_return.Replace("&shy;", "0");
+data_return = data_return.Replace("&shy;", "");
 data_return = data_return.Replace("&macr;", "¯");
 data_return = data_return.Replace("&para;", "¶");
 data_return = data_return.Replace("&dagger;", "†");
@@ -994,9 +997,7 @@ if(	modus == "get_catalog" && Get_Data("ok=") == "1")
 
 	}
 
-// Destroy WWW object since conversation is over
-www.Dispose();
-www = null;
+// the WWW object is destroyed by its using when the conversation is over, at every exit
 
 } // Ende Send www
 
@@ -1081,10 +1082,10 @@ if(quiz_main.DEBUG_ON)Debug.Log("Lade Avatar-Photo: " + url);
 
 my_avatar.photo = new Texture2D(512,512);
 
-WWW www = new WWW(url);
+using WWW www = new WWW(url);
 yield return www;
 
-if(www.isDone)
+if(www.error == null)
 	{
 	my_avatar.photo = www.texture;
 	if(quiz_main.DEBUG_ON)Debug.Log("Photo OK!");
@@ -1195,6 +1196,16 @@ if(quiz_main.DEBUG_ON)Debug.Log("new: " + was);
 }
 
 //============================================================
+// the passwords go in the request's body, not in its URL; without spaces, as Send sends the URL
+public static WWWForm Pass(string pass, string new_pass = null)
+{
+WWWForm form = new WWWForm();
+if(pass != null) form.AddField("pass", pass.Replace(" ",""));
+if(new_pass != null) form.AddField("new_pass", new_pass.Replace(" ",""));
+return form;
+}
+
+//============================================================
 public static string Get_Data(string was)
 	{
 	string return_wert = "";
@@ -1205,7 +1216,7 @@ public static string Get_Data(string was)
 		{
 		if(Ret[i].IndexOf(was) >= 0)
 			{
-	 		string[] Ret2 = Ret[i].Split(new string[] { "=" }, System.StringSplitOptions.None );
+	 		string[] Ret2 = Ret[i].Split(new string[] { "=" }, 2, System.StringSplitOptions.None );
 			return Ret2[1];
 			}
 		}

@@ -5,6 +5,7 @@ using System.Collections.Specialized;
 using System.Net;
 using System.Reflection;
 using System.Text;
+using System.Web;
 
 public static partial class Scripts
 {
@@ -24,9 +25,12 @@ public static class Server
                 HttpListenerContext ctx;
                 try { ctx = listener.GetContext(); } catch { return; }
                 string body;
+                // a POST's fields (the passwords) count as the query's
+                NameValueCollection query = new NameValueCollection(ctx.Request.QueryString);
+                if (ctx.Request.HasEntityBody) query.Add(HttpUtility.ParseQueryString(new StreamReader(ctx.Request.InputStream).ReadToEnd()));
                 lock (typeof(Scripts))
                 {
-                    body = Handle(ctx.Request.Url.AbsolutePath, ctx.Request.QueryString);
+                    body = Handle(ctx.Request.Url.AbsolutePath, query);
                 }
                 byte[] bytes = Encoding.UTF8.GetBytes(body);
                 ctx.Response.ContentType = "text/html; charset=utf-8";

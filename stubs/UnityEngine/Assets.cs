@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not Unity): assets from the Resources folder copied beside the binary,
-// PlayerPrefs in one file, WWW as a real HTTP GET, and the application, screen and camera facts.
+// PlayerPrefs in one file, WWW as a real HTTP GET (a POST with a WWWForm), and the application, screen and camera facts.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -113,8 +113,10 @@ namespace UnityEngine
         public byte[] bytes = new byte[0];
         public bool isDone = true;
 
-        // the GET is done here, before the first yield, so runs are deterministic
-        public WWW(string url)
+        public WWW(string url) : this(url, null) { }
+
+        // the request is done here, before the first yield, so runs are deterministic
+        public WWW(string url, WWWForm form)
         {
             this.url = url;
             try
@@ -122,7 +124,7 @@ namespace UnityEngine
                 if (url.StartsWith("file://")) bytes = File.ReadAllBytes(url.Substring(7));
                 else
                 {
-                    HttpResponseMessage r = client.GetAsync(url).Result;
+                    HttpResponseMessage r = (form == null ? client.GetAsync(url) : client.PostAsync(url, new FormUrlEncodedContent(form.fields))).Result;
                     bytes = r.Content.ReadAsByteArrayAsync().Result;
                     if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
                 }
@@ -138,6 +140,13 @@ namespace UnityEngine
         public void LoadImageIntoTexture(Texture2D t) { t.LoadImage(bytes); }
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
         public void Dispose() { }
+    }
+
+    // the fields of a POST
+    public class WWWForm
+    {
+        public Dictionary<string, string> fields = new Dictionary<string, string>();
+        public void AddField(string name, string value) { fields[name] = value; }
     }
 
     public enum RuntimePlatform

@@ -277,7 +277,7 @@ public class SettingsTests
         (stat_drawn, stat_won, stat_correct, stat_wm_quiz) = (4, 10, 100, "2;3;3;3;3;3");
         ACHIEV.Check_Achievements();
         Assert.Equal(";CA;SL_40;PG_1;PG_5;GW_5;GW_10;CA_10;CA_50;CA_100;WCB_5;WCS_5", ACHIEV.my_achievements);
-        Assert.Equal(9, t_achievement.Count(a => a.unlocked));  // the WC* medals are not in the list
+        Assert.Equal(11, t_achievement.Count(a => a.unlocked));
     }
 
     [Fact]

@@ -26,8 +26,20 @@ public class StartTests
         Game game = new Game("http://127.0.0.1:" + port + "/app/");
         Assert.Equal(5, quiz_main.modus);
         Assert.Contains(Game.Text("lang_no_connection"), game.Do("wait 0.1"));
-        Server.Start(port);
+        System.Net.HttpListener server = Server.Start(port);
         game.Click("button_ok");
         Assert.Equal(10, quiz_main.modus);
+
+        // a login while the server is down: the retry logs in, and the password is in no URL
+        string name = AccountTests.NewUser();
+        game.Type("input_login", name);
+        game.Type("input_pass", "geheim1");
+        server.Stop();
+        game.Click("button_start");
+        Assert.Equal((5, "login"), (quiz_main.modus, network.www_last_modus));
+        Assert.DoesNotContain("geheim", network.www_last_data);
+        Server.Start(port);
+        game.Click("button_ok");
+        Assert.Equal(20, quiz_main.modus);
     }
 }

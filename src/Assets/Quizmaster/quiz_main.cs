@@ -1584,7 +1584,7 @@ void Update_WWW_Error () {
 		string save_modus 		= network.www_last_modus;
 		string save_data 		= network.www_last_data;
 		
-		instance.StartCoroutine(network.Send(save_modus, save_data));
+		instance.StartCoroutine(network.Send(save_modus, save_data, network.www_last_form));
 	}
 	
 	if (CONTROL.Action("button_cancel") || utils.MausRect(agui.GetRect("button_cancel"))) {
@@ -1727,7 +1727,7 @@ void Update_Login () {
 		
 		utils.Init_FX();
 		
-		instance.StartCoroutine(network.Send("login", "quiz_login.php?mode=login&user="+input_login+"&pass="+input_pass));		
+		instance.StartCoroutine(network.Send("login", "quiz_login.php?mode=login&user="+input_login, network.Pass(input_pass)));		
 	}
 	
 	
@@ -2031,6 +2031,7 @@ void Init_Anmeldung (int seite, bool mit_reset) {
 	txtAnmeldung 			= "Gib die Daten ein";
 	
 	agui.Select("button_gender_male");
+	if (input_gender == "female") { agui.Select("button_gender_female"); } else { input_gender = "male"; }
 	
 	my_keyboard_string = string.Empty;
 	
@@ -2123,7 +2124,7 @@ void Update_Anmeldung () {
 		
 		if (do_it) {
 			
-			instance.StartCoroutine(network.Send("register", "quiz_login.php?mode=register&user="+input_login+"&pass="+input_pass+"&mail="+input_mail1+"&birth="+input_birth_year+"&gender="+input_gender));
+			instance.StartCoroutine(network.Send("register", "quiz_login.php?mode=register&user="+input_login+"&mail="+input_mail1+"&birth="+input_birth_year+"&gender="+input_gender, network.Pass(input_pass)));
 		}
 		
 	}
@@ -2411,10 +2412,10 @@ public static void Init_Menu() {
 	
 	
 	// SENDE SPRACHE
-	instance.StartCoroutine(network.Send("set_lang", "quiz_user.php?mode=set_lang&user="+input_login+"&pass="+input_pass+"&lang="+LANG.sel_language));		
+	instance.StartCoroutine(network.Send("set_lang", "quiz_user.php?mode=set_lang&user="+input_login+"&lang="+LANG.sel_language, network.Pass(input_pass)));		
 	
 	// HOLE LISTE FREUNDE
-	instance.StartCoroutine(network.Send("get_list_friends", "quiz_user.php?mode=get_list_friends&user="+input_login+"&pass="+input_pass));		
+	instance.StartCoroutine(network.Send("get_list_friends", "quiz_user.php?mode=get_list_friends&user="+input_login, network.Pass(input_pass)));		
 	
 
 	// HOLE EINLADUNGSSPIELE
@@ -2422,7 +2423,7 @@ public static void Init_Menu() {
 	
 	// PROFIL FRAGEN
 	if (!seen_profile_notice && my_platform != platform.facebook) {
-		instance.StartCoroutine(network.Send("check_profile", "quiz_user.php?mode=check_profile&user="+input_login+"&pass="+input_pass));
+		instance.StartCoroutine(network.Send("check_profile", "quiz_user.php?mode=check_profile&user="+input_login, network.Pass(input_pass)));
 	}
 	
 
@@ -2673,7 +2674,7 @@ void Init_Marketing(string thema_umfrage, string my_umfrage, string danach) {
 	
 	agui.Init_GUI_Config("_marketing", 1);
 	
-	instance.StartCoroutine(network.Send("get_marketing", "quiz_marketing.php?mode=get_umfrage&thema="+marketing_thema_umfrage+"&detail="+my_umfrage+"&lang="+LANG.sel_language+"&user="+input_login+"&pass="+input_pass));
+	instance.StartCoroutine(network.Send("get_marketing", "quiz_marketing.php?mode=get_umfrage&thema="+marketing_thema_umfrage+"&detail="+my_umfrage+"&lang="+LANG.sel_language+"&user="+input_login, network.Pass(input_pass)));
 	}
 
 void Update_Marketing () {
@@ -2859,7 +2860,7 @@ static void Marketing_Weiter() {
 		Debug.Log("my_save: "+my_save);
 	}
 	
-	instance.StartCoroutine(network.Send("set_marketing", "quiz_marketing.php?mode=set_umfrage&thema="+marketing_thema_umfrage+"&my_save="+my_save+"&lang="+LANG.sel_language+"&user="+input_login+"&pass="+input_pass));
+	instance.StartCoroutine(network.Send("set_marketing", "quiz_marketing.php?mode=set_umfrage&thema="+marketing_thema_umfrage+"&my_save="+my_save+"&lang="+LANG.sel_language+"&user="+input_login, network.Pass(input_pass)));
 	
 	
 
@@ -2886,7 +2887,7 @@ void Init_Catalog (string danach) {
 	
 	agui.Init_GUI_Config("_catalog", 1);
 	
-	instance.StartCoroutine(network.Send("get_catalog", "quiz_catalog.php?mode=get_catalog&lang="+LANG.sel_language+"&user="+input_login+"&pass="+input_pass));
+	instance.StartCoroutine(network.Send("get_catalog", "quiz_catalog.php?mode=get_catalog&lang="+LANG.sel_language+"&user="+input_login, network.Pass(input_pass)));
 }
 
 void Update_Catalog () {
@@ -3090,7 +3091,7 @@ void Init_Statistiken() {
 	
 	txtStat 		= string.Empty;
 	
-	instance.StartCoroutine(network.Send("get_stat_me", "quiz_stat.php?mode=get_stat&user="+input_login+"&pass="+input_pass+"&lang="+LANG.sel_language));
+	instance.StartCoroutine(network.Send("get_stat_me", "quiz_stat.php?mode=get_stat&user="+input_login+"&lang="+LANG.sel_language, network.Pass(input_pass)));
 }
 
 void Update_Statistiken () {
@@ -3351,12 +3352,12 @@ void Update_Konto_Passwort () {
 		if (new_1pass == new_2pass & do_it) {
 			
 			if (!new_login_after_password_change) {
-				instance.StartCoroutine(network.Send("set_pass", "quiz_user.php?mode=set_pass&user="+input_login+"&pass="+input_pass+"&new_pass="+new_1pass));
+				instance.StartCoroutine(network.Send("set_pass", "quiz_user.php?mode=set_pass&user="+input_login, network.Pass(input_pass, new_1pass)));
 				input_pass = new_1pass;
 				
 			}	else {
 				
-				instance.StartCoroutine(network.Send("set_new_pass", "quiz_login.php?mode=set_new_pass&user="+input_login+"&new_pass="+new_1pass+"&code="+input_code));
+				instance.StartCoroutine(network.Send("set_new_pass", "quiz_login.php?mode=set_new_pass&user="+input_login+"&code="+input_code, network.Pass(null, new_1pass)));
 			}
 			
 			
@@ -3483,7 +3484,7 @@ public static void Init_Konto_Profil() {
 	
 	
 	// Hole Profil
-	instance.StartCoroutine(network.Send("get_profile", "quiz_user.php?mode=get_profile&user="+input_login+"&pass="+input_pass));
+	instance.StartCoroutine(network.Send("get_profile", "quiz_user.php?mode=get_profile&user="+input_login, network.Pass(input_pass)));
 	
 	}
 
@@ -3539,7 +3540,7 @@ void Update_Konto_Profil () {
 		utils.Init_FX();
 		
 
-		instance.StartCoroutine(network.Send("set_profile", "quiz_user.php?mode=set_profile&user="+input_login+"&pass="+input_pass+"&mail="+input_mail1+"&birth_year="+input_birth_year+"&gender="+input_gender));
+		instance.StartCoroutine(network.Send("set_profile", "quiz_user.php?mode=set_profile&user="+input_login+"&mail="+input_mail1+"&birth_year="+input_birth_year+"&gender="+input_gender, network.Pass(input_pass)));
 		
 		Init_Konto();
 	}
@@ -3574,7 +3575,7 @@ void Draw_Konto_Profil () {
 }
 
 static void Save_User_Profil() {
-	instance.StartCoroutine(network.Send("set_profile", "quiz_user.php?mode=set_profile&user="+input_login+"&pass="+input_pass+"&mail="+input_mail1+"&birth_year="+input_birth_year+"&gender="+input_gender));
+	instance.StartCoroutine(network.Send("set_profile", "quiz_user.php?mode=set_profile&user="+input_login+"&mail="+input_mail1+"&birth_year="+input_birth_year+"&gender="+input_gender, network.Pass(input_pass)));
 	AMSG.Make(LANG._LOCA("lang_profile_saved"), Color.green, 2);
 	Init_Konto();
 
@@ -3816,7 +3817,7 @@ void Make_Avatar () {
 }
 
 void Get_Avatar() {
-	instance.StartCoroutine(network.Send("get_avatar", "quiz_user.php?mode=get_avatar&user="+input_login+"&pass="+input_pass));
+	instance.StartCoroutine(network.Send("get_avatar", "quiz_user.php?mode=get_avatar&user="+input_login, network.Pass(input_pass)));
 }
 
 void Send_Avatar() {
@@ -3832,7 +3833,7 @@ void Send_Avatar() {
 	new_avatar 					= new_avatar + my_avatar.aktMouth.ToString("00");
 	new_avatar 					= new_avatar + my_avatar.aktNose.ToString("00");
 	
-	instance.StartCoroutine(network.Send("set_avatar", "quiz_user.php?mode=set_avatar&user="+input_login+"&pass="+input_pass+"&new_avatar="+new_avatar+"&avatar_modus=0"));
+	instance.StartCoroutine(network.Send("set_avatar", "quiz_user.php?mode=set_avatar&user="+input_login+"&new_avatar="+new_avatar+"&avatar_modus=0", network.Pass(input_pass)));
 }
 
 
@@ -3880,7 +3881,7 @@ void Update_Avatar_Photo () {
 		string save_avatar 			= avatar_photo[avatar_photo_nr];
 		save_avatar 				= save_avatar.Replace(" ", "%20");
 		
-		instance.StartCoroutine(network.Send("set_avatar_photo", "quiz_user.php?mode=set_avatar_photo&user="+input_login+"&pass="+input_pass+"&new_avatar_photo="+save_avatar+"&avatar_modus=1"));
+		instance.StartCoroutine(network.Send("set_avatar_photo", "quiz_user.php?mode=set_avatar_photo&user="+input_login+"&new_avatar_photo="+save_avatar+"&avatar_modus=1", network.Pass(input_pass)));
 		
 		Init_Einstellungen();
 	}
@@ -4022,7 +4023,7 @@ void Update_IAP () {
 		}
 	}
 	
-	if (!Input.GetMouseButtonDown(0)) {
+	if (!CONTROL.ACTIVE && !Input.GetMouseButtonDown(0)) {
 		return;
 	}
 	
@@ -4726,7 +4727,7 @@ public static void Init_Einladung_Start_Menu (string my_gegner_name) {
 	CONTROL.Delete("button_name");
 	
 	// Hole Friends Liste
-	instance.StartCoroutine(network.Send("get_list_friends", "quiz_user.php?mode=get_list_friends&user="+input_login+"&pass="+input_pass));
+	instance.StartCoroutine(network.Send("get_list_friends", "quiz_user.php?mode=get_list_friends&user="+input_login, network.Pass(input_pass)));
 }
 
 void Update_Einladung_Start_Menu () {
@@ -4849,12 +4850,13 @@ void Save_Friend_List () {
 			my_save 		= my_save + ";";
 		}
 	}
+	my_save 				= my_save.TrimEnd(';');
 		
 		if (DEBUG_ON) {
 			Debug.Log("New Friend List: "+my_save);
 		}
 	
-	instance.StartCoroutine(network.Send("set_list_friends", "quiz_user.php?mode=set_list_friends&user="+input_login+"&pass="+input_pass+"&friends="+my_save));
+	instance.StartCoroutine(network.Send("set_list_friends", "quiz_user.php?mode=set_list_friends&user="+input_login+"&friends="+my_save, network.Pass(input_pass)));
 	
 
 }
@@ -5834,7 +5836,7 @@ private void Next_Frage() {
 			Debug.Log("RICHTIG!");
 		}
 		
-		instance.StartCoroutine(network.Send("send_stat", "quiz_user.php?mode=inc_correct&user="+input_login+"&pass="+input_pass));
+		instance.StartCoroutine(network.Send("send_stat", "quiz_user.php?mode=inc_correct&user="+input_login, network.Pass(input_pass)));
 	}	else {
 		if (DEBUG_ON) {
 			Debug.Log("FALSCH!");
@@ -5842,7 +5844,7 @@ private void Next_Frage() {
 		
 		
 		// FALSCH
-		instance.StartCoroutine(network.Send("send_stat", "quiz_user.php?mode=inc_wrong&user="+input_login+"&pass="+input_pass));
+		instance.StartCoroutine(network.Send("send_stat", "quiz_user.php?mode=inc_wrong&user="+input_login, network.Pass(input_pass)));
 	}
 	
 	
@@ -5947,12 +5949,12 @@ private void Update_Quiz_Auswertung () {
 	if (agui.extern_gui) {
 		
 		// neu nach agui init
-		if (my_avatar != null && host_avatar.rectAvatar == new Rect(0, 0, 0, 0)) {
-			my_avatar.Make(1);
+		if (host_avatar != null && host_avatar.rectAvatar == new Rect(0, 0, 0, 0)) {
+			host_avatar.Make(1);
 		}
 		
-		if (my_avatar != null && client_avatar.rectAvatar == new Rect(0, 0, 0, 0)) {
-			my_avatar.Make(2);
+		if (client_avatar != null && client_avatar.rectAvatar == new Rect(0, 0, 0, 0)) {
+			client_avatar.Make(2);
 		}
 	}
 	
@@ -6328,7 +6330,7 @@ private void Init_Game_Statistik () {
 	agui.Init_GUI_Config("_game_stat", 1);
 	
 	// HOLE STATISTIK
-	instance.StartCoroutine(network.Send("get_stat_game", "quiz_stat.php?mode=get_stat&user="+input_login+"&pass="+input_pass+"&lang="+LANG.sel_language));
+	instance.StartCoroutine(network.Send("get_stat_game", "quiz_stat.php?mode=get_stat&user="+input_login+"&lang="+LANG.sel_language, network.Pass(input_pass)));
 	
 	modus 					= 92;
 }
@@ -6360,7 +6362,7 @@ static void Save_Stat_Werte () {
 	ACHIEV.old_achievements 		= ACHIEV.my_achievements;
 	
 	
-	instance.StartCoroutine(network.Send("get_stat_me", "quiz_stat.php?mode=get_stat&user="+input_login+"&pass="+input_pass+"&lang="+LANG.sel_language));
+	instance.StartCoroutine(network.Send("get_stat_me", "quiz_stat.php?mode=get_stat&user="+input_login+"&lang="+LANG.sel_language, network.Pass(input_pass)));
 }	
 
 public static void Make_Stat_Box () {
@@ -6456,7 +6458,7 @@ static string Berechne_String_Diff(string w1, string w2) {
 //######### FREUND hinzu
 
 public static void Add_Friend (string wer) {
-	instance.StartCoroutine(network.Send("add_friend", "quiz_user.php?mode=add_friend&user="+input_login+"&pass="+input_pass+"&new_friend="+wer));
+	instance.StartCoroutine(network.Send("add_friend", "quiz_user.php?mode=add_friend&user="+input_login+"&new_friend="+wer, network.Pass(input_pass)));
 }
 
 // ######### FREUND GEFUNDEN
@@ -6646,7 +6648,7 @@ public static int Get_Correct (string was) {
 public static int Get_Runde (string was) {
 	int return_var 					= Get_Answered(was);
 	
-	int return_var2 				= return_var / anz_runden;
+	int return_var2 				= return_var / fragen_pro_runde;
 	
 	
 	if (return_var == -1) {

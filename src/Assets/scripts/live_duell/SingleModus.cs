@@ -187,8 +187,8 @@ public class SingleModus : MonoBehaviour {
 	
 	public static void Get_Status(){
 		instance.StartCoroutine(network.Send("get_status","quiz_single.php?mode=get_status"
-		                                                  +"&user="+quiz_main.input_login+"&pass="+quiz_main.input_pass
-		                                                  +"&single_game_typ="+single_game_typ));
+		                                                  +"&user="+quiz_main.input_login
+		                                                  +"&single_game_typ="+single_game_typ, network.Pass(quiz_main.input_pass)));
 		
 	}
 	
@@ -201,8 +201,8 @@ public class SingleModus : MonoBehaviour {
 			s=s+level_status[i]+";";
 		}
 		instance.StartCoroutine(network.Send("set_status","quiz_single.php?mode=set_status"
-		                                                  +"&user="+quiz_main.input_login+"&pass="+quiz_main.input_pass
-		                                                  +"&single_game_typ="+single_game_typ+"&new_status="+s));
+		                                                  +"&user="+quiz_main.input_login
+		                                                  +"&single_game_typ="+single_game_typ+"&new_status="+s, network.Pass(quiz_main.input_pass)));
 	}
 
 	//----------

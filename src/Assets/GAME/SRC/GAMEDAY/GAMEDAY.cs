@@ -372,6 +372,7 @@ public class GAMEDAY : MonoBehaviour  {
 	//--------------------------------------------------------------------------------------
 	private static void Start_Match_Liga(int nr)
 	{
+		if (button_matches_mode == null) return;   // the league buttons' reply has not come yet
 		if (quiz_main.DEBUG_ON) Debug.Log("Start Liga " + button_matches_mode[nr-1]);
 		akt_liga = button_matches_mode[nr-1];
 

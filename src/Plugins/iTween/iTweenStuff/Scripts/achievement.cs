@@ -41,7 +41,17 @@ public class ACHIEV : MonoBehaviour
         "CA_500",
         "CA_1000",
         "CA_5000",
-        "CA_10000"
+        "CA_10000",
+
+        "WCB_5",    // WM-Quiz: 5 Stufen mit Bronze oder besser
+        "WCB_10",
+        "WCB_15",
+        "WCS_5",    // Silber oder besser
+        "WCS_10",
+        "WCS_15",
+        "WCG_5",    // Gold
+        "WCG_10",
+        "WCG_15"
     }; 
 
 
@@ -93,7 +103,7 @@ public class ACHIEV : MonoBehaviour
     public static void Init_Check_Achievements()
     {
         instance.StartCoroutine(network.Send("get_stat_achievements", "quiz_achievements.php?mode=get_achievements_stat&user=" +
-            quiz_main.input_login + "&pass=" + quiz_main.input_pass));
+            quiz_main.input_login, network.Pass(quiz_main.input_pass)));
     }
 
     public static void Check_Achievements()
