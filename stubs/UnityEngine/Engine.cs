@@ -44,6 +44,8 @@ namespace UnityEngine
 
         // calls the (private too) instance method by name after the delay in game time
         public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
+        // drops this behaviour's pending Invokes
+        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == this); }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -81,7 +83,7 @@ namespace UnityEngine
         internal static List<GameObject> objects = new List<GameObject>();
         static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static List<Coroutine> coroutines = new List<Coroutine>();
-        static List<KeyValuePair<float, Action>> invokes = new List<KeyValuePair<float, Action>>();
+        internal static List<(float at, MonoBehaviour target, Action call)> invokes = new List<(float at, MonoBehaviour target, Action call)>();
         static string pendingScene;
         public static bool quit;
         public static List<string> errors = new List<string>();
@@ -157,7 +159,7 @@ namespace UnityEngine
         {
             MethodInfo m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
             if (m == null) { Debug.Log("Invoke: no method " + method); return; }
-            invokes.Add(new KeyValuePair<float, Action>(Time.time + delay, () => m.Invoke(m.IsStatic ? null : target, null)));
+            invokes.Add((Time.time + delay, target, () => m.Invoke(m.IsStatic ? null : target, null)));
         }
 
         // One frame: time, Update, due Invokes, coroutines, OnGUI; the input of this frame is set before.
@@ -165,11 +167,11 @@ namespace UnityEngine
         {
             Time.time += Time.deltaTime;
             foreach (Component c in AllComponents()) Call(c, "Update");
-            foreach (KeyValuePair<float, Action> inv in invokes.ToArray())
+            foreach (var inv in invokes.ToArray())
             {
-                if (inv.Key > Time.time) continue;
+                if (inv.at > Time.time) continue;
                 invokes.Remove(inv);
-                Run(inv.Value);
+                Run(inv.call);
             }
             foreach (Coroutine c in coroutines.ToArray())
             {

@@ -107,11 +107,14 @@ public class MULTIPLAYER : MonoBehaviour
         mode = 0;
         game_pause = false;
         time_pause = Time.time;
+        instance.CancelInvoke();
         quiz_main.Init_Game_Mode();
     }
 
     public static void Cancel_Exit_Game()
     {
+        if (play_round) timerZeitbalken += Time.time - Mathf.Max(time_pause - 120f, timerZeitbalken); // Pause zählt nicht als Antwortzeit
+        save_timerZeitbalken = timerZeitbalken;
         time_pause = Time.time + 0.3f;
         game_pause = false;
     }
@@ -317,7 +320,6 @@ public class MULTIPLAYER : MonoBehaviour
             if (!show_correct_answer) 
             {
                 utils.Init_FX();
-                quiz_main.Init_Game_Mode();
             }
         }
         if (CONTROL.Get_Command_Button() || utils.MausRect(agui.GetRect("button_cancel")))
@@ -423,6 +425,7 @@ public class MULTIPLAYER : MonoBehaviour
 
         timerZeitbalken = Time.time;
         save_timerZeitbalken = timerZeitbalken;
+        start_pfiff = false;
     }
 
     static void Update_Zeitbalken()
@@ -617,6 +620,7 @@ public class MULTIPLAYER : MonoBehaviour
 
         show_correct_answer = true;
         play_round = false;
+        time_click_answer = Time.time;
 
         for (int p = 0; p < t_player.Length; p++)
         {
@@ -674,7 +678,7 @@ public class MULTIPLAYER : MonoBehaviour
 
         for (int n=0; n < control_count; n++)
         {
-            if (InputManager.Devices[n] != null) 
+            if (InputManager.Devices[n] != null && n < t_player.Length && t_player[n].round_answer == 0) 
             {
                 var inputDevice = InputManager.Devices[n];
 
