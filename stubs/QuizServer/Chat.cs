@@ -20,7 +20,7 @@ public static partial class Scripts
             case "chat_msg":
                 if (!int.TryParse(q["user_id"], out int uid)) return "error=1";
                 string text = (q["text"] ?? "").Replace("&", "").Replace("=", "").Trim();
-                if (text != "" && lines.Count < 500)   // the client keeps 500 lines
+                if (text != "")
                 {
                     lines.Add(uid + ":" + text);
                     Chats[id] = lines;
@@ -30,8 +30,7 @@ public static partial class Scripts
         return "error=99";
     }
 
-    // ok=1&start=<pointer>&count=<new lines>&txt<pointer>..txt<last>; a pointer past the end (the client keeps
-    // it from the previous game's chat) starts again at 0
+    // ok=1&start=<pointer>&count=<new lines>&txt<pointer>..txt<last>; a pointer past the end starts again at 0
     static string Chat_Lines(List<string> lines, string pointer)
     {
         if (!int.TryParse(pointer, out int p) || p < 0 || p >= lines.Count) p = 0;

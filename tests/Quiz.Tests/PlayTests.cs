@@ -212,6 +212,12 @@ public class PlayTests
         Assert.Equal(new[] { "", Id(other) + ":Hallo du", user_id + ":Servus" }, Scripts.Chats[game_id]);
         game.Click("button_cancel");
         Assert.Equal((false, 70), (ACHAT.chat_visible, modus));
+        // the next question's chat shows all lines again, past 500 too
+        Answer(game, true);
+        game.Click("label_txt_chat");
+        Assert.Contains(") Hallo du", game.Do("wait 3"));
+        for (int i = 0; i < 500; i++) Http("quiz_chat", "mode=chat_msg&id=" + game_id + "&user_id=" + Id(other) + "&pointer=" + (i + 3) + "&text=Zeile%20" + i);
+        Assert.Contains(") Zeile 499", game.Do("wait 6"));
     }
 
     [Fact]

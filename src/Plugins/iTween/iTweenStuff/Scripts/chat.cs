@@ -92,7 +92,7 @@ public class ACHAT : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             if (utils.MausRect(agui.GetRect("button_cancel"))) chat_visible = false;
-            if (utils.MausRect(agui.GetRect("button_send")))
+            if (chat_visible && utils.MausRect(agui.GetRect("button_send")))
             {
                 Send_Chat_Msg(inputField);
                 inputField = string.Empty;
@@ -156,7 +156,7 @@ public class ACHAT : MonoBehaviour
             rectIcon.width * scf, rectIcon.height * scf);
 
         t_chat = new c_chat[500];
-        chat_pointer = 0;
+        my_pointer = 0;
 
         my_id = quiz_main.user_id; 
 
@@ -231,7 +231,7 @@ public class ACHAT : MonoBehaviour
             if (t_chat[n] == null) continue;
 
             string zeile = string.Empty;
-            string[] anteile = t_chat[n].text.Split(':');
+            string[] anteile = t_chat[n].text.Split(new char[] { ':' }, 2);
 
             my_id = quiz_main.user_id;
             if (my_id != string.Empty)
@@ -319,6 +319,7 @@ public class ACHAT : MonoBehaviour
         int anz = int.Parse(Get_Data("count="));
         if (sta < 0) sta = 0;
         if (anz < 0) anz = 0;
+        if (sta + anz >= t_chat.Length) System.Array.Resize(ref t_chat, sta + anz + 1);
 
         for (int n = sta; n <= sta + anz; n++)
         {
