@@ -42,7 +42,7 @@ public static class Host
         {
             case "click":
                 string[] xy = arg.Split(' ');
-                Input.Click(float.Parse(xy[0]), float.Parse(xy[1]));
+                Input.Click(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture));
                 Engine.Tick();
                 break;
             case "type": Input.Type(arg); Engine.Tick(); break;

@@ -11,6 +11,7 @@ namespace UnityEngine
     {
         public string name = "";
         public override string ToString() { return name; }
+        public static void Destroy(Object obj) { }
     }
 
     public class Component : Object

@@ -152,7 +152,12 @@ public class SettingsTests
         game.Click("button_ok");
         Assert.Contains("Live-Duell: Spiele sofort", game.Click("button_help"));
         DEBUG_ON = true;  // the help dialog's only opener is the debug key h
-        try { Assert.Contains("Passwort vergessen? Tippe", game.Do("key h", "wait 0.1")); }
+        try
+        {
+            for (int i = 0; i < 250; i++) game.Do("key h", "click 240 735");  // opened and closed: the dialog's places are used again
+            Assert.Contains("Passwort vergessen? Tippe", game.Do("key h", "wait 0.1"));
+            Assert.Contains("Passwort vergessen? Tippe", game.Do("key r", "wait 0.1"));  // the debug reload: the dialog stays over its screen
+        }
         finally { DEBUG_ON = false; }
         game.Click("button_dialog_ok");
         game.Click("button_ok");

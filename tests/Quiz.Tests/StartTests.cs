@@ -1,3 +1,4 @@
+using InControl;
 using UnityEngine;
 using Xunit;
 
@@ -31,15 +32,29 @@ public class StartTests
         Assert.Equal(10, quiz_main.modus);
 
         // a login while the server is down: the retry logs in, and the password is in no URL
-        string name = AccountTests.NewUser();
-        game.Type("input_login", name);
+        game.Type("input_login", AccountTests.NewUser());
         game.Type("input_pass", "geheim1");
         server.Stop();
         game.Click("button_start");
         Assert.Equal((5, "login"), (quiz_main.modus, network.www_last_modus));
         Assert.DoesNotContain("geheim", network.www_last_data);
-        Server.Start(port);
+        server = Server.Start(port);
         game.Click("button_ok");
         Assert.Equal(20, quiz_main.modus);
+
+        // lost again while another player's statistics load: the error screen comes under the open dialog
+        InputManager.Devices.Add(new InputDevice());
+        try
+        {
+            game.Click("button_progress");
+            game.Click("button_highscores");
+            server.Stop();
+            game.Do("click 89 195", "wait 0.5");  // the first row's button: that player's statistics
+            Assert.True(quiz_main.anDialog);
+            game.Do("pad 1 DPadDown", "wait 0.4");  // a pad's direction with no dialog button to go to
+            game.Click("button_ok");
+            Assert.Equal((5, false), (quiz_main.modus, quiz_main.anDialog));
+        }
+        finally { InputManager.Devices.Clear(); }
     }
 }

@@ -22,6 +22,7 @@ public class agui : MonoBehaviour {
 
 	public static string config_datei;
 	public static string last_config_datei;
+	static string last_overlay_datei;
 
 
 	public static Font my_font_label, my_font_input;
@@ -205,12 +206,15 @@ public class agui : MonoBehaviour {
 	
 	public static void Update() {
 	
+		if (quiz_main.DEBUG_ON && Input.GetKeyDown("r")) cur_resolution=Vector2.zero;
 		if (cur_resolution!=new Vector2(Screen.width,Screen.height)) {
 			if (quiz_main.DEBUG_ON) Debug.Log("RESIZE WINDOW: "+Screen.width+" "+Screen.height);
 			cur_resolution=new Vector2(Screen.width,Screen.height);
+			// die Basis als Ebene 1, ein offener Dialog darüber als Ebene 2 (die Basis kann _chat laden)
+			string overlay=last_overlay_datei;
 			Init_GUI_Config(last_config_datei);
+			if (quiz_main.anDialog) Init_GUI_Config(overlay,2);
 		}
-		if (quiz_main.DEBUG_ON && Input.GetKeyDown("r")) Init_GUI_Config(last_config_datei);
 
 		if (t_element==null) return;
 
@@ -476,7 +480,7 @@ public class agui : MonoBehaviour {
 	static public void Init_GUI_Config(string datei,int ebene=1) {
 		if (quiz_main.DEBUG_ON) Debug.Log("Init_GUI_Config() "+datei+" "+ebene);
 
-		last_config_datei=datei;
+		if (ebene==1) last_config_datei=datei; else last_overlay_datei=datei;
 		config_datei=datei+".txt";
 
 		akt_gui=PlayerPrefs.GetInt("akt_gui",0);
@@ -498,7 +502,7 @@ public class agui : MonoBehaviour {
 
 		// Siehe ob Extern
 		if (extern_gui==true) {
-			instance.StartCoroutine(Load_Extern_Text(datei+".txt"));
+			instance.StartCoroutine(Load_Extern_Text(datei+".txt",ebene));
 		}
 		else {
 			bindata=Resources.Load(gui_pfad+"/"+datei) as TextAsset;
@@ -527,6 +531,8 @@ public class agui : MonoBehaviour {
 			fx.Reset();
 			ACHAT.Reset();
 		}
+		// Overlay: die Plätze eines geschlossenen Overlays wieder nutzen
+		else while (gui_index>0 && t_element[gui_index]==null) gui_index--;
 
 		string group="";
 
@@ -558,7 +564,7 @@ public class agui : MonoBehaviour {
 			string[] wert=txtzeile[i].Split(',');
 			string[] teilwert=wert[0].Split('_');
 
-			if (txtzeile[i].IndexOf("//")>0) continue;
+			if (txtzeile[i].IndexOf("//")>=0) continue;
 
 			if (base_width<base_height) scx=scy; else scy=scx;
 
@@ -1670,7 +1676,7 @@ public class agui : MonoBehaviour {
 
 			for (int i=0;i<i_anzahl;i++) {
 
-				h_scroll+=h_zeile;
+				h_scroll+=h;
 
 				// Zeilenumbruch
 				GUI.skin.box.normal.background=null;
@@ -2217,7 +2223,7 @@ public class agui : MonoBehaviour {
 
 	//##########################################################
 
-	static IEnumerator Load_Extern_Text(string datei) {
+	static IEnumerator Load_Extern_Text(string datei,int ebene) {
 		string my_file="file://"+Application.dataPath+"/../EXTERN/gui/"+datei;
 		if (quiz_main.my_platform==quiz_main.platform.osx)
 			my_file="file://"+Application.dataPath+"/../../EXTERN/gui/"+datei;
@@ -2227,7 +2233,7 @@ public class agui : MonoBehaviour {
 		yield return www;
 
 		if (quiz_main.DEBUG_ON) Debug.Log("ww.text: "+www.text);
-		Make_GUI_Config(www.text,1);
+		if (www.error==null) Make_GUI_Config(www.text,ebene);
 	}
 
 	//##########################################################

@@ -176,6 +176,7 @@ public class CONTROL : MonoBehaviour
 
 		int ebene = 1;
 		if (quiz_main.anDialog) ebene = 2;
+		if (!System.Array.Exists(t_control_element, e => e.ebene == ebene)) eventDirection = direction.still;
 
 		if (eventDirection == direction.left && eventOldDirection != direction.left)
 		{
@@ -298,6 +299,7 @@ public class CONTROL : MonoBehaviour
 			w = rect.width;
 			h = rect.height;
 		}
+		if (new_init_rahmen) Destroy(bmpRahmen);
 		bmpRahmen = new Texture2D((int)w, (int)h);
 		
 		for (int i = 0; i < w; i++)
@@ -435,13 +437,14 @@ public class CONTROL : MonoBehaviour
 			if (t_control_element[i] == null) erase = i;
 		}
 
-		if (erase >= 0)
+		while (erase >= 0)
 		{
-			for (int i = erase; i < my_count; i++)
+			for (int i = erase; i < my_count - 1; i++)
 			{
 				t_control_element[i] = t_control_element[i+1];
 			}
 			my_count --;
+			erase = System.Array.IndexOf(t_control_element, null, 0, my_count);
 		}
 		c_control_element[] temp = new c_control_element[my_count];
 		for (int i = 0; i < my_count; i++)

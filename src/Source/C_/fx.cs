@@ -91,7 +91,7 @@ public class fx : MonoBehaviour {
 			break;
 			case fx.position.top_center:
 				y = 0;
-				x = Screen.width/2;
+				x = (Screen.width - w)/2;
 				t_jiggle_obj[i].jiggle_center = new Vector2(Screen.width/2, h/2);				
 			break;
 			case fx.position.top_right:
@@ -118,7 +118,7 @@ public class fx : MonoBehaviour {
 		
 		if(start_time == 0) start_time = Time.time;
 		t_jiggle_obj[i].jiggle_start = start_time;		
-		t_jiggle_obj[i].jiggle_ende = Time.time + dauer;
+		t_jiggle_obj[i].jiggle_ende = start_time + dauer;
 		
 		t_jiggle_obj[i].move_pos = move_pos;
 		
@@ -138,10 +138,10 @@ public class fx : MonoBehaviour {
 		
 		if(t_jiggle_obj[i].jiggle_mode == 0) t_jiggle_obj[i].jiggle_mode = UnityEngine.Random.Range(1, 4);
 		
-		float ratio = t_jiggle_obj[i].bmpJiggle.width/t_jiggle_obj[i].bmpJiggle.height;
+		float ratio = (float)t_jiggle_obj[i].bmpJiggle.width/t_jiggle_obj[i].bmpJiggle.height;
 		
 		float w = Screen.width/4f;
-		float h = w*ratio;	
+		float h = w/ratio;	
 		
 		float x = (Screen.width - w)/2;
 		float y = 0; // pos middle
@@ -155,7 +155,7 @@ public class fx : MonoBehaviour {
 				break;
 			case fx.position.top_center:
 				y = 0;
-				x = Screen.width/2;
+				x = (Screen.width - w)/2;
 				t_jiggle_obj[i].jiggle_center = new Vector2(Screen.width/2, h/2);				
 				break;
 			case fx.position.top_right:
@@ -181,7 +181,7 @@ public class fx : MonoBehaviour {
 		
 		if(start_time == 0) start_time = Time.time;
 		t_jiggle_obj[i].jiggle_start = start_time;		
-		t_jiggle_obj[i].jiggle_ende = Time.time + dauer;
+		t_jiggle_obj[i].jiggle_ende = start_time + dauer;
 		
 		t_jiggle_obj[i].move_pos = move_pos;
 		
@@ -568,7 +568,7 @@ public class fx : MonoBehaviour {
 		if(!vorhang_an) return;
 		if(vorhang_fertig) return;
 		
-		float t = Time.time/20;
+		float t = Time.deltaTime*5;
 		
 		float nx = Mathf.Lerp(rectVorhang.x, zielVorhang.x, t);
 		float ny = Mathf.Lerp(rectVorhang.y, zielVorhang.y, t);

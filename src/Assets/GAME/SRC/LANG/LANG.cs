@@ -102,12 +102,12 @@ public class LANG : MonoBehaviour
 		// Pfad entspricht Sprache
 
 		TextAsset datei = Resources.Load(pfad) as TextAsset;
-		string[] rows = datei.text.Split ("\n"[0]);
+		string[] rows = datei.text.Replace("\r", "").Split ("\n"[0]);
 
 		
 		for (int i=0; i<rows.Length; i++)
 		{
-			if (rows[i].Length >3)
+			if (rows[i].Length >3 && rows[i].Contains(";"))
 			{
 				string[] cols = rows[i].Split (";"[0]);
 				lang_anzahl++;
@@ -128,11 +128,11 @@ public class LANG : MonoBehaviour
 		string pfad = lang_pfad + "/in_game.txt";
 		string t = System.IO.File.ReadAllText(pfad);
 		
-		string[] rows = t.Split ("\n"[0]);
+		string[] rows = t.Replace("\r", "").Split ("\n"[0]);
 
 		for (int i=0; i<rows.Length; i++)
 		{
-			if (rows[i].Length >3)
+			if (rows[i].Length >3 && rows[i].Contains(";"))
 			{
 				string[] cols = rows[i].Split (";"[0]);
 				lang_anzahl++;

@@ -74,7 +74,7 @@ public class AMSG : MonoBehaviour
 
     public static void Make(string was, UnityEngine.Color col, float dauer=2f)
     {
-        bmpMsg = new Texture2D(1, 1);
+        if (bmpMsg == null) bmpMsg = new Texture2D(1, 1);
         bmpMsg.SetPixel(0, 0, new Color(col.r, col.g, col.b, 0.9f));
         bmpMsg.Apply();
 
