@@ -4023,10 +4023,6 @@ void Update_IAP () {
 		}
 	}
 	
-	if (!CONTROL.ACTIVE && !Input.GetMouseButtonDown(0)) {
-		return;
-	}
-	
 	if (CONTROL.Action("button_buy") || utils.MausRect(agui.GetRect("button_buy"))) {
 		Debug.Log("BUY");
 		MY_IAP.BUY();
