@@ -444,7 +444,7 @@ public class MULTIPLAYER : MonoBehaviour
 
         if (typZeitbalken == 2)
         {  
-            if (!start_pfiff && Time.time > timerZeitbalken && (float)akt_frage % fragen_pro_runde == 0) 
+            if (!start_pfiff && Time.time > timerZeitbalken && akt_frage % fragen_pro_runde == 0) 
             {
                 start_pfiff = true;
                 utils.Klang("pfiff");
