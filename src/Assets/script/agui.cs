@@ -762,14 +762,14 @@ public class agui : MonoBehaviour {
 					if (wert[6]=="SCALE_WIDTH_TOP") {
 						float bg=t_element[gui_index].rect.width/t_element[gui_index].rect.height;
 						t_element[gui_index].rect.width=Screen.width;
-						t_element[gui_index].rect.height=(float)Screen.width/bg;
+						t_element[gui_index].rect.height=Screen.width/bg;
 						t_element[gui_index].rect.x=0;
 						t_element[gui_index].rect.y=0;
 					}
 					else if (wert[6]=="SCALE_WIDTH_BOTTOM") {
 						float bg=t_element[gui_index].rect.width/t_element[gui_index].rect.height;
 						t_element[gui_index].rect.width=Screen.width;
-						t_element[gui_index].rect.height=(float)Screen.width/bg;
+						t_element[gui_index].rect.height=Screen.width/bg;
 						t_element[gui_index].rect.x=0;
 						t_element[gui_index].rect.y=Screen.height-t_element[gui_index].rect.height;
 					}
@@ -800,10 +800,10 @@ public class agui : MonoBehaviour {
 
 				float x=0.0f,y=0.0f,tmp1,tmp2;
 				tmp1=Screen.width;
-				tmp2=((float)Screen.width/wim);
+				tmp2=Screen.width/wim;
 
 				if (tmp2<Screen.height) {
-					tmp2=((float)Screen.height);
+					tmp2=Screen.height;
 					tmp1=tmp2*wim;
 				}
 
@@ -812,10 +812,10 @@ public class agui : MonoBehaviour {
 					x=0.0f;
 					break;
 				case "center":
-					x=((float)Screen.width-tmp1)/2.0f;
+					x=(Screen.width-tmp1)/2.0f;
 					break;
 				case "right":
-					x=((float)Screen.width-tmp1);
+					x=Screen.width-tmp1;
 					break;
 				}
 				switch (align_vert) {
@@ -823,10 +823,10 @@ public class agui : MonoBehaviour {
 					y=0.0f;
 					break;
 				case "middle":
-					y=((float)Screen.height-tmp2)/2.0f;
+					y=(Screen.height-tmp2)/2.0f;
 					break;
 				case "bottom":
-					y=((float)Screen.height-tmp2);
+					y=Screen.height-tmp2;
 					break;
 				}
 
