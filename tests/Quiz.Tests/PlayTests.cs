@@ -132,7 +132,7 @@ public class PlayTests
         Game game = Hosted(out string other);
         Assert.Contains(T("lang_stat_skill") + " : 0%", game.Do("wait 0.1"));
         string g = game_id;
-        for (int i = 0; i < 16; i++) Send(g, "a2", i, i % 2 == 0 ? 400 : 0);
+        for (int i = 0; i < Scripts.Duel_N; i++) Send(g, "a2", i, i % 2 == 0 ? 400 : 0);
         Until(game, () => modus == 61);   // not paid: the interstitial, 5 s
         Until(game, () => modus == 70, 5.1f);
 
