@@ -40,18 +40,18 @@ public class fx : MonoBehaviour {
 	
 		Debug.Log("Init_Kombi() "+was);
 		
-		string[] bj = was.Split(";"[0]);
+		string[] t_achiev = was.Split(";"[0]);
 
 		float t = Time.time;
-		for(int i = 0; i < bj.Length; i++){
+		for(int i = 0; i < t_achiev.Length; i++){
 			
 			float h = Screen.height/4;
 				
-			if(bj[i].Length > 1){
+			if(t_achiev[i].Length > 1){
 				
-				Init_Jiggle("STEAM/true/"+bj[i], 4, 5, fx.position.bottom, new Vector2(0, -h), t);
+				Init_Jiggle("STEAM/true/"+t_achiev[i], 4, 5, fx.position.bottom, new Vector2(0, -h), t);
 				
-				string[] b = LANG._LOCA("lang_b_"+bj[i]).Split("#"[0]);
+				string[] b = LANG._LOCA("lang_b_"+t_achiev[i]).Split("#"[0]);
 				Init_JiggleText(b[0], 4, 5, "KBold", fx.position.bottom, new Vector2(0, -h), t);
 				
 				Debug.Log("Init_Jiggle "+b[0]);
