@@ -144,10 +144,10 @@ public class my_keyboard : MonoBehaviour {
 	}
 	
 	private static bool MausRect( Vector2 wo , Rect r ) {
-		float Ex = wo.x ;
-		float Ey = wo.y ;
-		if( Ex > r.x && Ex < r.x+r.width &&
-		   Ey > r.y && Ey < r.y+r.height )
+		float x = wo.x ;
+		float y = wo.y ;
+		if( x > r.x && x < r.x+r.width &&
+		   y > r.y && y < r.y+r.height )
 				return true ;
 		return false ;
 	}
