@@ -40,8 +40,7 @@ public class DBLCLICK : MonoBehaviour
 				yield break;
 			}
 		}catch (System.Exception ex) {
-			System.Exception eLog = ex;
-			Debug.Log(eLog.ToString());
+			Debug.Log(ex.ToString());
 		}
 		
 		Create_Page(www.text);
